@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// The class has no members.
+/// </summary>
+public class RCCWheelCamera : MonoBehaviour {
+
+}
