@@ -46,9 +46,7 @@ public class GameManager : MonoBehaviour {
 		maxtime -= Time.deltaTime;		
 		if (!isFinished) {
 			float minute = Mathf.Floor (maxtime / 60);
-			// Seconds are rounded, not floored, so 59.6 seconds shows as "0:60" until the minute
-			// rolls over.
-			float seconce = Mathf.RoundToInt (maxtime % 60);
+			float seconce = Mathf.Floor (maxtime % 60);
 			timeText.text = "Time Left: " + minute.ToString() + ":" + seconce.ToString ();	
 		}
 		if (maxtime <= 0)

@@ -11,6 +11,9 @@ public class TitleMenu : MonoBehaviour {
 		AdsManager.Instance.LoadAdMobIntertitial ();
 		Invoke ("ShowInters",5f);
 	}
+	void ShowInters(){
+		AdsManager.Instance.ShowAdMobIntertitial ();
+	}
 	public void Play(){
 		AdsManager.Instance.ShowAdMobIntertitial ();
 		if (click) {

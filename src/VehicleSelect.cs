@@ -110,8 +110,7 @@ public class VehicleSelect : MonoBehaviour {
 	}
 	public void BuyVehicle()
 	{
-		// The comparison is strict: a balance exactly equal to the price opens the cash dialog.
-		if(PlayerPrefs.GetInt("Earning")>price[listIndex])
+		if(PlayerPrefs.GetInt("Earning")>=price[listIndex])
 		{
 			PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning")-price[listIndex]);
 			lockImg.SetActive(false);

@@ -13,8 +13,7 @@ public class VehicleSeletion : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		click = GetComponent<AudioSource>();
-		// The label shows one more than the stored balance.
-		earningText.text = "Earning: "+(1+PlayerPrefs.GetInt("Earning")).ToString();
+		earningText.text = "Earning: "+PlayerPrefs.GetInt("Earning").ToString();
 		if (Input.GetKeyDown (KeyCode.P)) {
 			// The P and O keys add 500 coins or erase all saved progress.
 			PlayerPrefs.SetInt ("Earning", PlayerPrefs.GetInt ("Earning") + 500);

@@ -222,9 +222,6 @@ namespace UnityEngine {
 		public static float Floor (float f) {
 			return MathF.Floor (f);
 		}
-		public static int RoundToInt (float f) {
-			return (int) MathF.Round (f);
-		}
 		// In degrees.
 		public static float Atan2 (float y, float x) {
 			return MathF.Atan2 (y, x) * 180 / MathF.PI;
