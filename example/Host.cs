@@ -182,10 +182,10 @@ public static class Host {
 		var targets = New ("Targets", null, true, "TargetObjectContainer");
 		for (int i = 1; i <= 2; i++) {
 			var box = New ("Box" + i, targets, true, "Liftable");
-			box.transform.localPosition = new Vector3 (5 * i, 0, 0);
 			box.AddComponent<Rigidbody> ();
 			box.AddComponent<Collider> ();
 			New ("icon", box).AddComponent<ObjectIcon> ();
+			box.transform.localPosition = new Vector3 (5 * i, 0, 0);
 		}
 		New ("Target").AddComponent<Target> ().gameObject.AddComponent<Collider> ();
 		New ("Pickup").AddComponent<Pickme> ().gameObject.AddComponent<Collider> ();
