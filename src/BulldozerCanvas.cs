@@ -47,6 +47,7 @@ public class BulldozerCanvas : MonoBehaviour {
 		GetComponent<AudioSource>().Play ();
 	}
 	public void Fill(){
+		bulldozer.GetComponent<Rigidbody>().drag = 0;
 		isFilled = true;
 		isUp = true;
 		bullAnim.Play ("Up");

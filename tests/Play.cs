@@ -161,8 +161,8 @@ public class Play {
 
 	[Fact]
 	public void LoaderLiftsLowersAndHidesItsButtonsWhileFilled () {
-		var o = InLevel2 ("LoaderCanvas Lift", "show Bulldozer", "LoaderCanvas Lift", "show Bulldozer", "LoaderCanvas Fill", "show", "LoaderCanvas UnFill", "show");
-		Assert.Matches ("Bulldozer plays Down\nBulldozer: .*drag 0.7,.*\nBulldozer plays Up\nBulldozer: .*drag 0,", o);
+		var o = InLevel2 ("LoaderCanvas Lift", "show Bulldozer", "LoaderCanvas Lift", "show Bulldozer", "LoaderCanvas Lift", "LoaderCanvas Fill", "show Bulldozer", "show", "LoaderCanvas UnFill", "show");
+		Assert.Matches ("Bulldozer plays Down\nBulldozer: .*drag 0.7,.*\nBulldozer plays Up\nBulldozer: .*drag 0,.*\nBulldozer plays Down\nBulldozer plays Up\nBulldozer: .*drag 0,", o);
 		var s = o.Split ("Scene ");
 		Assert.DoesNotContain ("LoaderCanvas/LoaderButtons", s [1]);
 		Assert.Contains ("LoaderCanvas/LoaderButtons", s [2]);
