@@ -46,8 +46,8 @@ public class GameManager : MonoBehaviour {
 		maxtime -= Time.deltaTime;		
 		if (!isFinished) {
 			float minute = Mathf.Floor (maxtime / 60);
-			float seconce = Mathf.Floor (maxtime % 60);
-			timeText.text = "Time Left: " + minute.ToString() + ":" + seconce.ToString ();	
+			float seconds = Mathf.Floor (maxtime % 60);
+			timeText.text = "Time Left: " + minute.ToString() + ":" + seconds.ToString ();	
 		}
 		if (maxtime <= 0)
 			isFailed = true;
