@@ -10,15 +10,15 @@ public class Fork : MonoBehaviour {
 	public void Pick(){
 		// Pick only works on an object with a Rigidbody. It becomes kinematic and is parented to
 		// the fork so it moves with it.
-		if (liftable && liftable.gameObject.GetComponent<Rigidbody>()) {			
-			liftable.gameObject.GetComponent<Rigidbody> ().isKinematic = true;
-			liftable.gameObject.transform.parent = this.transform;		
+		if (liftable && liftable.GetComponent<Rigidbody>()) {			
+			liftable.GetComponent<Rigidbody> ().isKinematic = true;
+			liftable.transform.parent = this.transform;		
 		}
 	}
 	public void Drop(){
-		if (liftable && liftable.gameObject.GetComponent<Rigidbody>()) {
-			liftable.gameObject.GetComponent<Rigidbody> ().isKinematic = false;
-			liftable.gameObject.transform.parent = null;
+		if (liftable && liftable.GetComponent<Rigidbody>()) {
+			liftable.GetComponent<Rigidbody> ().isKinematic = false;
+			liftable.transform.parent = null;
 		}
 	}
 	void OnTriggerEnter(Collider c){

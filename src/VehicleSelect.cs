@@ -43,7 +43,7 @@ public class VehicleSelect : MonoBehaviour {
 		if (listIndex > 0) {
 			// Ownership is stored under the vehicle object's name, so renaming that object loses
 			// the purchase.
-			if (PlayerPrefs.GetInt (vehicles[listIndex].gameObject.name.ToString (), 0) == 1) {
+			if (PlayerPrefs.GetInt (vehicles[listIndex].name, 0) == 1) {
 				lockImg.SetActive (false);
 				SelButton.SetActive (true);
 			} else {				
@@ -79,7 +79,7 @@ public class VehicleSelect : MonoBehaviour {
 			stateAnim.Play ("Show");
 		}
 		if (listIndex > 0) {
-			if (PlayerPrefs.GetInt (vehicles [listIndex].gameObject.name.ToString (), 0) == 1) {
+			if (PlayerPrefs.GetInt (vehicles [listIndex].name, 0) == 1) {
 				lockImg.SetActive (false);
 				SelButton.SetActive (true);
 			} else {				
@@ -115,7 +115,7 @@ public class VehicleSelect : MonoBehaviour {
 			PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning")-price[listIndex]);
 			lockImg.SetActive(false);
 			SelButton.SetActive(true);
-			PlayerPrefs.SetInt(vehicles[listIndex].gameObject.name.ToString(),1);
+			PlayerPrefs.SetInt(vehicles[listIndex].name,1);
 		}
 		else
 		{

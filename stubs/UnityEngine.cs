@@ -34,7 +34,6 @@ namespace UnityEngine {
 			transform = AddComponent<Transform> ();
 			Engine.objects.Add (this);
 		}
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy {
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
